@@ -6,6 +6,8 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
+using AppFreedom.BLL;
+
 public partial class member_solution_Default : System.Web.UI.Page
 {
     protected TextBox txtNewSolution;

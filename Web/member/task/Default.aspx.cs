@@ -12,6 +12,11 @@ using AppFreedom.BLL;
 
 public partial class member_task_Default : System.Web.UI.Page
 {
+    protected DropDownList drpSolution;
+    protected DropDownList drpProject;
+    protected Button btnAddTask;
+    protected GridView grdTasks;
+
     Guid UserId = (Guid)Membership.GetUser().ProviderUserKey;
     private SessionManager sm;
 
@@ -76,6 +81,15 @@ public partial class member_task_Default : System.Web.UI.Page
     protected void drpProject_DataBound(object sender, EventArgs e)
     {
         drpProject.Items.Insert(0, new ListItem("#All Projects", "0"));
+
+        if (sm.SelectedProjectId > 0)
+        {
+            ListItem selectedItem = drpProject.Items.FindByValue(sm.SelectedProjectId.ToString());
+            if (selectedItem != null)
+            {
+                selectedItem.Selected = true;
+            }
+        }
     }
     protected void drpProject_SelectedIndexChanged(object sender, EventArgs e)
     {

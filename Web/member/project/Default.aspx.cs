@@ -7,6 +7,8 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 
+using AppFreedom.BLL;
+
 public partial class member_project_Default :
        System.Web
        .
@@ -14,6 +16,11 @@ public partial class member_project_Default :
        .
        Page
 {
+    protected DropDownList drpSolution;
+    protected TextBox txtNewProject;
+    protected Button btnAddProject;
+    protected GridView grdProjects;
+
     Guid UserId = (Guid)(Membership.GetUser().ProviderUserKey);
     SessionManager sm;
 

@@ -1,6 +1,8 @@
 using System;
 using System.Web.Security;
 
+using AppFreedom.BLL;
+
 public class member_task_EditTask : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
 {
     
