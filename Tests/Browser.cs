@@ -52,6 +52,11 @@ public class Browser
         Post(new[] { "__EVENTTARGET", m.Groups[1].Value, "__EVENTARGUMENT", m.Groups[2].Value }.Concat(fields).ToArray());
     }
 
+    public void Choose(string list, string text)
+    {
+        Post("__EVENTTARGET", list, list, Regex.Match(Html, "value=\"(\\d+)\">" + text + "<").Groups[1].Value);
+    }
+
     public void Rename(string name, string newName)
     {
         Click(name, "Edit");

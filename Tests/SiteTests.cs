@@ -37,4 +37,32 @@ public class SiteTests
         alice.Click(renamed, "Projects");
         Assert.EndsWith("/member/project/Default.aspx", alice.Url);
     }
+
+    [Fact]
+    public void ProjectsAreListedByTheirSolutionAddedRenamedDeletedAndOpened()
+    {
+        Browser alice = Browser.SignIn("alice", "alice-pass");
+        string one = Browser.NewName(), other = Browser.NewName(), project = Browser.NewName(), renamed = Browser.NewName();
+        alice.Post("txtNewSolution", one, "btnAddSolution", "Add Solution");
+        alice.Post("txtNewSolution", other, "btnAddSolution", "Add Solution");
+        alice.Click(one, "Projects");
+        alice.Post("txtNewProject", project, "btnAddProject", "Add Project");
+        Assert.Contains(project, alice.Html);
+        alice.Choose("drpSolution", other);
+        Assert.DoesNotContain(project, alice.Html);
+        alice.Choose("drpSolution", "#All Solutions");
+        Assert.Contains(project, alice.Html);
+        Assert.Contains("disabled", alice.Html);
+        alice.Choose("drpSolution", one);
+        int rows = Rows(alice);
+        alice.Post("txtNewProject", "", "btnAddProject", "Add Project");
+        Assert.Equal(rows, Rows(alice));
+        alice.Rename(project, renamed);
+        Assert.DoesNotContain(project, alice.Html);
+        alice.Click(renamed, "Tasks");
+        Assert.EndsWith("/member/task/Default.aspx", alice.Url);
+        alice.Open("member/project/Default.aspx");
+        alice.Click(renamed, "Delete");
+        Assert.DoesNotContain(renamed, alice.Html);
+    }
 }
