@@ -1,4 +1,4 @@
-// Stand-in for the sign-in service: the users are the <credentials> of web.config, each keyed by a Guid made from the name.
+// Stand-in sign-in service: the users are web.config's <credentials>, each keyed by a Guid made from the name.
 using System;
 using System.Security.Cryptography;
 using System.Text;

@@ -19,42 +19,42 @@ internal static class Database
 
     internal static T Fill<T>(T table, string sql, params object[] args) where T : DataTable
     {
-        return Run(command =>
-        {
-            using (DbDataReader reader = command.ExecuteReader())
-                table.Load(reader);
-            return table;
-        }, sql, args);
+        using (DbConnection connection = Open())
+            table.Load(Command(connection, sql, args).ExecuteReader());
+        return table;
     }
 
     internal static object Scalar(string sql, params object[] args)
     {
-        return Run(command => command.ExecuteScalar(), sql, args);
+        using (DbConnection connection = Open())
+            return Command(connection, sql, args).ExecuteScalar();
     }
 
-    private static T Run<T>(Func<DbCommand, T> action, string sql, object[] args)
+    private static DbConnection Open()
     {
         ConnectionStringSettings settings = ConfigurationManager.ConnectionStrings["AppFreedom"];
-        using (DbConnection connection = DbProviderFactories.GetFactory(settings.ProviderName).CreateConnection())
+        DbConnection connection = DbProviderFactories.GetFactory(settings.ProviderName).CreateConnection();
+        connection.ConnectionString = settings.ConnectionString;
+        connection.Open();
+        if (!schemaMade)
         {
-            connection.ConnectionString = settings.ConnectionString;
-            connection.Open();
-            DbCommand command = connection.CreateCommand();
-            if (!schemaMade)
-            {
-                command.CommandText = File.ReadAllText(HttpRuntime.AppDomainAppPath + "App_Data/schema.sql");
-                command.ExecuteNonQuery();
-                schemaMade = true;
-            }
-            command.CommandText = sql;
-            for (int i = 0; i < args.Length; i++)
-            {
-                DbParameter parameter = command.CreateParameter();
-                parameter.ParameterName = "@p" + i;
-                parameter.Value = args[i];
-                command.Parameters.Add(parameter);
-            }
-            return action(command);
+            Command(connection, File.ReadAllText(HttpRuntime.AppDomainAppPath + "App_Data/schema.sql")).ExecuteNonQuery();
+            schemaMade = true;
         }
+        return connection;
+    }
+
+    private static DbCommand Command(DbConnection connection, string sql, params object[] args)
+    {
+        DbCommand command = connection.CreateCommand();
+        command.CommandText = sql;
+        for (int i = 0; i < args.Length; i++)
+        {
+            DbParameter parameter = command.CreateParameter();
+            parameter.ParameterName = "@p" + i;
+            parameter.Value = args[i];
+            command.Parameters.Add(parameter);
+        }
+        return command;
     }
 }

@@ -3,24 +3,15 @@ using System.Data;
 
 namespace AppFreedom.BLL;
 
-public class Project
+public class Project : Record
 {
-    private Guid userId;
-
     public Project(SessionManager sm) : this(sm.SelectedProjectId, Database.CurrentUserId)
     {
     }
 
-    internal Project(int id, Guid userId)
+    internal Project(int id, Guid userId) : base("Project", "prj", id, userId)
     {
-        Id = id;
-        this.userId = userId;
-        Name = Convert.ToString(Database.Scalar("SELECT prj_Name FROM Project WHERE prj_Id = @p0 AND prj_UserId = @p1", id, userId));
     }
-
-    public int Id { get; private set; }
-
-    public string Name { get; private set; }
 
     public void AssignTask(int taskId)
     {

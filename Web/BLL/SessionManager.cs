@@ -3,15 +3,8 @@ using System.Web.SessionState;
 
 namespace AppFreedom.BLL;
 
-public class SessionManager
+public class SessionManager(HttpSessionState session)
 {
-    private HttpSessionState session;
-
-    public SessionManager(HttpSessionState session)
-    {
-        this.session = session;
-    }
-
     public int SelectedSolutionId
     {
         get { return Convert.ToInt32(session["SelectedSolutionId"]); }

@@ -15,27 +15,19 @@ public class eptSolution : DataSet
     }
 }
 
-public class Solution
+public class Solution : Record
 {
-    private int id;
-    private Guid userId;
-
     public Solution(SessionManager sm) : this(sm.SelectedSolutionId, Database.CurrentUserId)
     {
     }
 
-    public Solution(int id, Guid userId)
+    public Solution(int id, Guid userId) : base("Solution", "sln", id, userId)
     {
-        this.id = id;
-        this.userId = userId;
-        Name = Convert.ToString(Database.Scalar("SELECT sln_Name FROM Solution WHERE sln_Id = @p0 AND sln_UserId = @p1", id, userId));
     }
-
-    public string Name { get; private set; }
 
     public void AssignProject(int projectId)
     {
-        Database.Scalar("UPDATE Project SET prj_SolutionId = @p0 WHERE prj_Id = @p1 AND prj_UserId = @p2", id, projectId, userId);
+        Database.Scalar("UPDATE Project SET prj_SolutionId = @p0 WHERE prj_Id = @p1 AND prj_UserId = @p2", Id, projectId, userId);
     }
 }
 

@@ -3,11 +3,9 @@ using System.Data;
 
 namespace AppFreedom.BLL;
 
-public class Task
+public class Task : Record
 {
-    private Guid userId;
-
-    public Task()
+    public Task() : base("Task", "tsk", 0, Guid.Empty)
     {
     }
 
@@ -15,16 +13,9 @@ public class Task
     {
     }
 
-    internal Task(int id, Guid userId)
+    internal Task(int id, Guid userId) : base("Task", "tsk", id, userId)
     {
-        Id = id;
-        this.userId = userId;
-        Name = Convert.ToString(Database.Scalar("SELECT tsk_Name FROM Task WHERE tsk_Id = @p0 AND tsk_UserId = @p1", id, userId));
     }
-
-    public int Id { get; private set; }
-
-    public string Name { get; private set; }
 
     public Project Project
     {

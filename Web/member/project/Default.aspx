@@ -12,7 +12,7 @@
 </Columns>
 </asp:GridView>
 <asp:ObjectDataSource ID="ProjectDataSource" runat="server" TypeName="AppFreedom.BLL.ProjectManager" SelectMethod="GetProjects" UpdateMethod="UpdateProject" DeleteMethod="DeleteProject" OldValuesParameterFormatString="original_{0}" OnSelecting="ProjectDataSource_Selecting" OnUpdating="ProjectDataSource_Updating" OnDeleting="ProjectDataSource_Deleting">
-<SelectParameters><asp:ControlParameter Name="SolutionID" ControlID="drpSolution" Type="Int32" /></SelectParameters>
+<SelectParameters><asp:ControlParameter Name="SolutionID" ControlID="drpSolution" /></SelectParameters>
 <UpdateParameters><asp:Parameter Name="UserId" /></UpdateParameters>
 <DeleteParameters><asp:Parameter Name="UserID" /></DeleteParameters>
 </asp:ObjectDataSource>
