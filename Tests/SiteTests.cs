@@ -74,6 +74,19 @@ public class SiteTests
         Assert.EndsWith("EditTask.aspx", alice.Url);
     }
 
+    [Fact]
+    public void EditTaskPage()
+    {
+        AddProject(solution, project);
+        alice.Click(project, "Tasks");
+        AddTask(task, comment);
+        alice.Click(task, "Open");
+        Assert.Matches("(?s)>" + solution + "<.*>" + project + "<", alice.Html);
+        alice.Post("txtName", renamed, "txtComment", otherTask, "btnSave", "");
+        Assert.Matches("(?s)" + comment + "</td>.*" + otherTask + "</td>", alice.Html);
+        AssertAddsNothing("txtComment", "btnSave");
+    }
+
     private static string NewName()
     {
         return "n" + Guid.NewGuid().ToString("N");
