@@ -7,7 +7,7 @@ using Xunit;
 public class SiteTests
 {
     private readonly Browser alice = Browser.SignIn("alice", "alice-pass");
-    private readonly string solution = NewName(), otherSolution = NewName(), project = NewName(), otherProject = NewName(), task = NewName(), otherTask = NewName(), renamed = NewName(), comment = NewName();
+    private readonly string solution = NewName(), otherSolution = NewName(), project = NewName(), otherProject = NewName(), task = NewName(), otherTask = NewName(), renamed = NewName(), comment = NewName(), otherComment = NewName();
 
     [Fact]
     public void SignIn()
@@ -82,8 +82,8 @@ public class SiteTests
         AddTask(task, comment);
         alice.Click(task, "Open");
         Assert.Matches("(?s)>" + solution + "<.*>" + project + "<", alice.Html);
-        alice.Post("txtName", renamed, "txtComment", otherTask, "btnSave", "");
-        Assert.Matches("(?s)" + comment + "</td>.*" + otherTask + "</td>", alice.Html);
+        alice.Post("txtName", renamed, "txtComment", otherComment, "btnSave", "");
+        Assert.Matches("(?s)" + comment + "</td>.*" + otherComment + "</td>", alice.Html);
         AssertAddsNothing("txtComment", "btnSave");
     }
 
