@@ -6,6 +6,10 @@ public abstract class Record
 {
     protected Guid userId;
 
+    protected Record()
+    {
+    }
+
     protected Record(string table, string prefix, int id, Guid userId)
     {
         Id = id;

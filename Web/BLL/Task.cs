@@ -5,7 +5,7 @@ namespace AppFreedom.BLL;
 
 public class Task : Record
 {
-    public Task() : base("Task", "tsk", 0, Guid.Empty)
+    public Task()
     {
     }
 
