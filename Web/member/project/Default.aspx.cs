@@ -9,12 +9,7 @@ using System.Data.SqlClient;
 
 using AppFreedom.BLL;
 
-public partial class member_project_Default :
-       System.Web
-       .
-       UI
-       .
-       Page
+public partial class member_project_Default : System.Web.UI.Page
 {
     protected DropDownList drpSolution;
     protected TextBox txtNewProject;
