@@ -16,7 +16,7 @@ public partial class member_project_Default : System.Web.UI.Page
     protected Button btnAddProject;
     protected GridView grdProjects;
 
-    Guid UserId = (Guid)(Membership.GetUser().ProviderUserKey);
+    Guid UserId = (Guid)Membership.GetUser().ProviderUserKey;
     SessionManager sm;
 
     protected void Page_Load(object sender, EventArgs e)

@@ -32,7 +32,7 @@ public class member_task_EditTask : System.Web.UI.Page, System.Web.SessionState.
     
     private Project mProject;
     
-    private Guid mUserId = ((Guid)(Membership.GetUser().ProviderUserKey));
+    private Guid mUserId = (Guid)Membership.GetUser().ProviderUserKey;
     
     protected new global::System.Web.Profile.DefaultProfile Profile {
         get {
@@ -51,7 +51,7 @@ public class member_task_EditTask : System.Web.UI.Page, System.Web.SessionState.
         sm = new SessionManager(Session);
         if (!this.IsPostBack)
         {
-            if ((sm.SelectedTaskId > 0))
+            if (sm.SelectedTaskId > 0)
             {
                 this.Page.Title = "Edit Task";
                 mTask = new Task(sm);
@@ -73,7 +73,7 @@ public class member_task_EditTask : System.Web.UI.Page, System.Web.SessionState.
     
     protected void btnSave_Click(object sender, System.EventArgs e)
     {
-        if ((sm.SelectedTaskId > 0))
+        if (sm.SelectedTaskId > 0)
         {
             mTask = new Task(sm);
             mTask.Update(txtName.Text);
