@@ -27,7 +27,7 @@ public partial class member_solution_Default : System.Web.UI.Page
 
     protected void btnAddSolution_Click(object sender, EventArgs e)
     {
-        if (this.txtNewSolution.Text.Length > 0 && SolutionManager.AddSolution(this.txtNewSolution.Text, (Guid)Membership.GetUser().ProviderUserKey) > 0)
+        if (this.txtNewSolution.Text.Length > 0 && SolutionManager.AddSolution(this.txtNewSolution.Text, UserId) > 0)
         {
             this.txtNewSolution.Text = "";
             this.grdSolutions.DataBind();
@@ -36,14 +36,14 @@ public partial class member_solution_Default : System.Web.UI.Page
 
     protected void SolutionDataSource_Selecting(object sender, ObjectDataSourceSelectingEventArgs e)
     {
-        e.InputParameters["UserId"] = (Guid)Membership.GetUser().ProviderUserKey;
+        e.InputParameters["UserId"] = UserId;
     }
 
     protected void SolutionDataSource_Deleting(object sender, ObjectDataSourceMethodEventArgs e)
     {
         try
         {
-            e.InputParameters["UserId"] = (Guid)Membership.GetUser().ProviderUserKey;
+            e.InputParameters["UserId"] = UserId;
             e.InputParameters["SolutionId"] = e.InputParameters["sln_Id"];
             e.InputParameters.Remove("sln_Id");
         }
