@@ -73,8 +73,7 @@ public partial class member_solution_Default : System.Web.UI.Page
     {
         if (e.CommandName == "GoToProjects")
         {
-            int selectedSolutionId = Convert.ToInt32(e.CommandArgument);
-            this.sm.SelectedSolutionId = selectedSolutionId;
+            this.sm.SelectedSolutionId = Convert.ToInt32(e.CommandArgument);
             Response.Redirect("~/member/project/Default.aspx", false);
         }
     }
