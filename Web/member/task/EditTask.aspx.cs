@@ -34,18 +34,6 @@ public class member_task_EditTask : System.Web.UI.Page, System.Web.SessionState.
     
     private Guid mUserId = (Guid)Membership.GetUser().ProviderUserKey;
     
-    protected new global::System.Web.Profile.DefaultProfile Profile {
-        get {
-            return ((global::System.Web.Profile.DefaultProfile)(this.Context.Profile));
-        }
-    }
-    
-    protected global::System.Web.HttpApplication ApplicationInstance {
-        get {
-            return this.Context.ApplicationInstance;
-        }
-    }
-
     protected void Page_Load(object sender, System.EventArgs e)
     {
         sm = new SessionManager(Session);
